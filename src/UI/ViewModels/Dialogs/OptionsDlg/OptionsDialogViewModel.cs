@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Input;
+
+using FileShredderWrap;
+using FileShredder.UI.Command;
+using FileShredder.Models.Dialogs.OptionsDlg;
+using FileShredder.Translations;
+using FileShredder.Models.Dialogs.OptionsDlg.Controls;
+using FileShredder.Core;
+
+namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
+{
+    /// <summary>
+    /// Edits the shredding algorithm for each drive type. Choices reach the model and saved
+    /// settings only on Save; Cancel just closes.
+    /// </summary>
+    internal class OptionsDialogViewModel : ViewModelBase
+    {
+        public OptionsDialogViewModel(OptionsModel model)
+        {
+            // Rejected here because initFromSettings reads the model immediately.
+            if (model == null)
+            {
+                throw new ArgumentNullException();
+            }
+
+            Model = model;
+            CancelCommand = new Command.Command(onCancelClicked);
+            SaveCommand = new Command.Command(onSaveClicked);
+            DrivesAlgorithms = new ObservableCollection<ShreddingAlgorithmViewModel>();
+            initFromSettings();
+        }
+
+        public event EventHandler RequestClose;
+
+        public ICommand CancelCommand { get; private set; }
+        public ICommand SaveCommand { get; private set; }
+        public OptionsModel Model { get; private set; }
+        public ObservableCollection<ShreddingAlgorithmViewModel> DrivesAlgorithms { get; private set; }
+        /// <summary>
+        /// Rebuilt on every read, with one entry per row. Add throws if two rows share a drive
+        /// type. Values come from each row's model, so they hold the last committed choice, not a
+        /// pending one.
+        /// </summary>
+        public Dictionary<CDriveType, CAlgorithmType> SelectedAlgorithms
+        {
+            get
+            {
+                var selectedAlgorithmsDic = new Dictionary<CDriveType, CAlgorithmType>();
+
+                foreach (var driveModelAlgo in DrivesAlgorithms)
+                {
+                    selectedAlgorithmsDic.Add(driveModelAlgo.DriveType, driveModelAlgo.SelectedAlgorithm);
+                }
+
+                return selectedAlgorithmsDic;
+            }
+        }
+
+        private void onCancelClicked(object parameter)
+        {
+            // Needs a RequestClose subscriber, or Invoke throws. MainViewModel attaches one before
+            // showing the dialog.
+            RequestClose.Invoke(new object(), new EventArgs());
+        }
+
+        private void onSaveClicked(object parameter)
+        {
+            // Must run before SelectedAlgorithms is read below, which reads model values.
+            // Otherwise the saved settings would hold the previous choices.
+            foreach (var driveViewModel in DrivesAlgorithms)
+            {
+                driveViewModel.writeSelectionToModel();
+            }
+
+            Model.saveSettings(new Settings(SelectedAlgorithms));
+            RequestClose.Invoke(new object(), new EventArgs());
+        }
+
+        /// <summary>
+        /// Only an SSD row is built. The settings must contain an SSD key, or the indexer throws
+        /// KeyNotFoundException.
+        /// </summary>
+        private void initFromSettings()
+        {
+            Settings settings = Model.getSettings();
+
+            var ssdModel = new DriveShreddingAlgorithmModel(Model.Algorithms.FirstOrDefault(x => x.Key == CDriveType.SSD),
+                                                             settings.SelectedAlgorithms[CDriveType.SSD]);
+            DrivesAlgorithms.Add(new ShreddingAlgorithmViewModel(ssdModel));
+        }
+    }
+}
