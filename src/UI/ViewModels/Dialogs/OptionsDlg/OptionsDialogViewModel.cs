@@ -81,15 +81,15 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
         }
 
         /// <summary>
-        /// Only an SSD row is built. The settings must contain an SSD key, or the indexer throws
-        /// KeyNotFoundException.
+        /// Only a removable-drive row is built. The settings must contain a CRemovable key, or the
+        /// indexer throws KeyNotFoundException.
         /// </summary>
         private void initFromSettings()
         {
             Settings settings = Model.getSettings();
 
-            var ssdModel = new DriveShreddingAlgorithmModel(Model.Algorithms.FirstOrDefault(x => x.Key == CDriveType.SSD),
-                                                             settings.SelectedAlgorithms[CDriveType.SSD]);
+            var ssdModel = new DriveShreddingAlgorithmModel(Model.Algorithms.FirstOrDefault(x => x.Key == CDriveType.CRemovable),
+                                                             settings.SelectedAlgorithms[CDriveType.CRemovable]);
             DrivesAlgorithms.Add(new ShreddingAlgorithmViewModel(ssdModel));
         }
     }

@@ -14,6 +14,7 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
         public ShreddingAlgorithmViewModel(DriveShreddingAlgorithmModel model)
         {
             m_model = model;
+            m_selectedAlgorithm = model.SelectedAlgorithm;
         }
 
         /// <summary>

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FileShredder
+{
+    public partial class App : Application
+    {
+    }
+}

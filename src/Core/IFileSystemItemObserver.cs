@@ -1,0 +1,11 @@
+namespace FileShredder.Core
+{
+    public interface IFileSystemItemObserver
+    {
+        bool ItemsChanged { get; }
+
+        void addObserverOnFolder(string path);
+        void addObserverOnFile(string path);
+        void stopAndClear();
+    }
+}
