@@ -34,9 +34,10 @@ namespace FileShredder.Core
                 {
                     // A folder is watched twice: its contents recursively, and the folder itself
                     // through its parent directory filtered by its own name, so renaming or
-                    // deleting the folder itself also sets the flag.
-                    addObserver(path, @"*.*", true);
+                    // deleting the folder itself also sets the flag. The parent comes first, so a
+                    // folder without one, such as a drive root, leaves no watcher behind.
                     addObserver(Path.GetDirectoryName(path), Path.GetFileName(path), false);
+                    addObserver(path, @"*.*", true);
                 }
             }
             catch (Exception)
@@ -69,6 +70,7 @@ namespace FileShredder.Core
                 foreach (var watcher in m_watchersList)
                 {
                     watcher.EnableRaisingEvents = false;
+                    watcher.Dispose();
                 }
                 m_watchersList.Clear();
             }

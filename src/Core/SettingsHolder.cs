@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using FileShredder.Utils;
 using FileShredderWrap;
@@ -58,20 +59,23 @@ namespace FileShredder.Core
 
 
         /// <summary>
-        /// Starts from the defaults and only overrides the removable-drive entry. If the entry is
-        /// missing or fails to parse, the default is kept.
+        /// Starts from the defaults and overrides each drive type that has an entry. A missing
+        /// entry keeps its default; one that fails to parse ends the reading there.
         /// </summary>
         private Settings load()
         {
             Settings result = new Settings();
             try
             {
-                StringBuilder    removable = new StringBuilder(SETTINGS_ALGORITHM_NAME_MAX_LENGTH);
-                // The return value is the number of characters copied, so 0 means the key is
-                // absent or empty.
-                if (Win32.GetPrivateProfileString(SETTINGS_SECTION_NAME, ((int)CDriveType.CRemovable).ToString(), "", removable, SETTINGS_ALGORITHM_NAME_MAX_LENGTH, SETTINGS_FILE_PATH) > 0)
+                foreach (CDriveType driveType in new List<CDriveType>(result.SelectedAlgorithms.Keys))
                 {
-                    result.SelectedAlgorithms[CDriveType.CRemovable] = (CAlgorithmType)Int32.Parse(removable.ToString());
+                    StringBuilder    algorithm = new StringBuilder(SETTINGS_ALGORITHM_NAME_MAX_LENGTH);
+                    // The return value is the number of characters copied, so 0 means the key is
+                    // absent or empty.
+                    if (Win32.GetPrivateProfileString(SETTINGS_SECTION_NAME, ((int)driveType).ToString(), "", algorithm, SETTINGS_ALGORITHM_NAME_MAX_LENGTH, SETTINGS_FILE_PATH) > 0)
+                    {
+                        result.SelectedAlgorithms[driveType] = (CAlgorithmType)Int32.Parse(algorithm.ToString());
+                    }
                 }
             }
             catch{}

@@ -34,6 +34,7 @@ namespace FileShredder.Tests
         public void SaveHandsOnTheChoiceAndCloses()
         {
             m_options.DrivesAlgorithms[0].SelectedAlgorithm = CAlgorithmType.CZero7Iterations;
+            Assert.Equal(CAlgorithmType.CZero7Iterations, m_options.DrivesAlgorithms[0].SelectedAlgorithm);
             m_options.SaveCommand.Execute(null);
 
             Assert.Equal(CAlgorithmType.CZero7Iterations, m_options.SelectedAlgorithms[CDriveType.CRemovable]);
@@ -49,6 +50,9 @@ namespace FileShredder.Tests
 
             Assert.Equal(before, m_options.SelectedAlgorithms[CDriveType.CRemovable]);
             Assert.Equal(1, m_closed);
+
+            m_options.SaveCommand.Execute(null);
+            Assert.Equal(before, m_options.SelectedAlgorithms[CDriveType.CRemovable]);
         }
     }
 }

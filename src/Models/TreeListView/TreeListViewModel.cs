@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -30,6 +31,11 @@ namespace FileShredder.Models.TreeListView
         public void setRootItemsToShred(ObservableCollection<FileSystemItem> itemsToShred)
         {
             RootItemsToShred = itemsToShred;
+            // Items already in the collection are handled as if they had just been added.
+            if (itemsToShred.Count > 0)
+            {
+                OnSelectCollectionChanged(itemsToShred, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new List<FileSystemItem>(itemsToShred)));
+            }
         }
 
         /// <summary>
@@ -61,6 +67,13 @@ namespace FileShredder.Models.TreeListView
             if (eventArgs == null)
             {
                 return;
+            }
+            if (eventArgs.OldItems != null)
+            {
+                foreach (FileSystemItem fsi in eventArgs.OldItems)
+                {
+                    fsi.PropertyChanged -= OnSelectPropertyChanged;
+                }
             }
             // Remove and Reset events carry no new items, so the select-all box is hidden.
             if (eventArgs.NewItems == null)
@@ -168,8 +181,12 @@ namespace FileShredder.Models.TreeListView
             }
             private set
             {
+                if (m_rootItemsToShred != null)
+                {
+                    m_rootItemsToShred.CollectionChanged -= OnSelectCollectionChanged;
+                }
                 SetProperty(ref m_rootItemsToShred, value, "RootItemsToShred");
-                // Subscribes to the collection being assigned; the previous collection is not
+                // Subscribes to the collection being assigned, after the previous one was
                 // unsubscribed.
                 m_rootItemsToShred.CollectionChanged += OnSelectCollectionChanged;
             }

@@ -100,9 +100,9 @@ namespace FileShredder.UI.ViewModels
                     FileShredder.Utils.Utils.AddItemsToQueue(loCommonOpenFileDlg.FileNames.ToList(), ref m_shreddingQueueManager, true, OwnerWindow);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                ShowMessageBox(Translations.TranslationsManager.GetTranslation("Shredding Information"), e.Message, OwnerWindow);
             }
         }
 
@@ -135,9 +135,9 @@ namespace FileShredder.UI.ViewModels
                     FileShredder.Utils.Utils.AddItemsToQueue(loCommonOpenFileDlg.FileNames.ToList(), ref m_shreddingQueueManager, false, OwnerWindow);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                ShowMessageBox(Translations.TranslationsManager.GetTranslation("Shredding Information"), e.Message, OwnerWindow);
             }
         }
 
@@ -158,13 +158,21 @@ namespace FileShredder.UI.ViewModels
         private void OnOptions(object obj)
         {
             var loOptionsDlg = new OptionsDlg();
-            m_optionsViewModel.RequestClose += (s, e) => { loOptionsDlg.Close(); };
+            EventHandler loRequestClose = (s, e) => { loOptionsDlg.Close(); };
+            m_optionsViewModel.RequestClose += loRequestClose;
             loOptionsDlg.DataContext = m_optionsViewModel;
 
             // ShowDialog blocks, so the helper's scope covers the whole time the dialog is open.
             using (new OwnerWindowHelper(loOptionsDlg, OwnerWindow))
             {
                 loOptionsDlg.ShowDialog();
+            }
+            m_optionsViewModel.RequestClose -= loRequestClose;
+
+            // A dialog closed by its title bar button drops the pending choices, as Cancel does.
+            foreach (var loDriveViewModel in m_optionsViewModel.DrivesAlgorithms)
+            {
+                loDriveViewModel.discardSelection();
             }
         }
 

@@ -15,7 +15,7 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
 {
     /// <summary>
     /// Edits the shredding algorithm for each drive type. Choices reach the model and saved
-    /// settings only on Save; Cancel just closes.
+    /// settings only on Save; Cancel drops them and closes.
     /// </summary>
     internal class OptionsDialogViewModel : ViewModelBase
     {
@@ -42,8 +42,8 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
         public ObservableCollection<ShreddingAlgorithmViewModel> DrivesAlgorithms { get; private set; }
         /// <summary>
         /// Rebuilt on every read, with one entry per row. Add throws if two rows share a drive
-        /// type. Values come from each row's model, so they hold the last committed choice, not a
-        /// pending one.
+        /// type. Values are each row's choice; once the dialog is closed by Save or Cancel that is
+        /// the committed one.
         /// </summary>
         public Dictionary<CDriveType, CAlgorithmType> SelectedAlgorithms
         {
@@ -62,6 +62,11 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
 
         private void onCancelClicked(object parameter)
         {
+            foreach (var driveViewModel in DrivesAlgorithms)
+            {
+                driveViewModel.discardSelection();
+            }
+
             // Needs a RequestClose subscriber, or Invoke throws. MainViewModel attaches one before
             // showing the dialog.
             RequestClose.Invoke(new object(), new EventArgs());
@@ -69,8 +74,7 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
 
         private void onSaveClicked(object parameter)
         {
-            // Must run before SelectedAlgorithms is read below, which reads model values.
-            // Otherwise the saved settings would hold the previous choices.
+            // Commits each row's choice to its model, so a later Cancel keeps it.
             foreach (var driveViewModel in DrivesAlgorithms)
             {
                 driveViewModel.writeSelectionToModel();

@@ -26,6 +26,14 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
             m_model.SelectedAlgorithm = m_selectedAlgorithm;
         }
 
+        /// <summary>
+        /// Drops the pending choice, so the row shows the model's algorithm again.
+        /// </summary>
+        public void discardSelection()
+        {
+            SelectedAlgorithm = m_model.SelectedAlgorithm;
+        }
+
         public string SecureDeletionAlgorithm
         {
             get
@@ -37,7 +45,7 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
                 // SetProperty needs a ref, so the model value is copied to a local, updated there,
                 // then written back to the model.
                 string lszVal = m_model.SecureDeletionAlgorithmTxt;
-                SetProperty(ref lszVal, value, "SecureDeletionAlgorithmTxt");
+                SetProperty(ref lszVal, value, nameof(SecureDeletionAlgorithm));
                 m_model.SecureDeletionAlgorithmTxt = lszVal;
             }
         }
@@ -45,7 +53,7 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
         {
             get
             {
-                return m_model.SelectedAlgorithm;
+                return m_selectedAlgorithm;
             }
             set
             {
