@@ -13,7 +13,7 @@ namespace FileShredder.Core
         const double DEFAULT_INFOLDER_STEP = 0.25;
 
         double  fileProgressStep = 0.0;
-        double  previousfoldersProgressStepLeft = 0.0;
+        double  previousFoldersProgressStepLeft = 0.0;
         double  foldersProgressStepLeft = 0.0;
         double  previousItemProgressSent = 0.0;
         double  fileInFolderStep = 0.0;
@@ -49,10 +49,10 @@ namespace FileShredder.Core
                 fileProgressStep = 100 / (totalAmountOfFiles + (totalAmountOfFolders * folderProgressWeight));
             }
 
-            previousfoldersProgressStepLeft = 100 - (fileProgressStep * totalAmountOfFiles);
+            previousFoldersProgressStepLeft = 100 - (fileProgressStep * totalAmountOfFiles);
             // The first folder-phase item gets inFolderStep of what remains. With the example
             // above that is 71.43*0.25=17.86.
-            foldersProgressStepLeft         = previousfoldersProgressStepLeft * inFolderStep;
+            foldersProgressStepLeft         = previousFoldersProgressStepLeft * inFolderStep;
             fileInFolderStep                = inFolderStep;
         }
         
@@ -88,14 +88,14 @@ namespace FileShredder.Core
                 if (amountOfFilesProcessed > amountOfFiles)
                 {
                     previousItemProgressSent += foldersProgressStepLeft;
-                    if (previousfoldersProgressStepLeft != foldersProgressStepLeft)
+                    if (previousFoldersProgressStepLeft != foldersProgressStepLeft)
                     {
                         // Each later folder-phase item takes inFolderStep of a shrinking
                         // remainder. With the example: 71.43-17.86=53.57, and the next slice is
                         // 53.57*0.25=13.39.
-                        double temp                     = previousfoldersProgressStepLeft - foldersProgressStepLeft;
-                        foldersProgressStepLeft         = (previousfoldersProgressStepLeft - foldersProgressStepLeft) * fileInFolderStep;
-                        previousfoldersProgressStepLeft = temp;
+                        double temp                     = previousFoldersProgressStepLeft - foldersProgressStepLeft;
+                        foldersProgressStepLeft         = (previousFoldersProgressStepLeft - foldersProgressStepLeft) * fileInFolderStep;
+                        previousFoldersProgressStepLeft = temp;
                     }
                 }
                 else

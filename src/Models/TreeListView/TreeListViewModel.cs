@@ -17,7 +17,7 @@ namespace FileShredder.Models.TreeListView
         /// The select-all box starts checked.
         /// </summary>
         private bool?               m_selectAllItems = true;
-        private bool                m_IsVisibleCheckBoxSelectAll;
+        private bool                m_isVisibleCheckBoxSelectAll;
         ObservableCollection<FileSystemItem>    m_rootItemsToShred;
         ICollectionView                         m_currentFolderContent;
 
@@ -147,8 +147,8 @@ namespace FileShredder.Models.TreeListView
 
         public bool IsVisibleCheckBoxSelectAll
         {
-            get { return m_IsVisibleCheckBoxSelectAll; }
-            set { SetProperty(ref m_IsVisibleCheckBoxSelectAll, value, "IsVisibleCheckBoxSelectAll"); }
+            get { return m_isVisibleCheckBoxSelectAll; }
+            set { SetProperty(ref m_isVisibleCheckBoxSelectAll, value, "IsVisibleCheckBoxSelectAll"); }
         }
 
         public bool? SelectAllItems

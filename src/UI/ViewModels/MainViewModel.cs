@@ -27,16 +27,16 @@ namespace FileShredder.UI.ViewModels
 
         public IOwnerWindow OwnerWindow { get; private set; }
 
-        public MainViewModel(IShreddingQueueManager shreddingManagerQueue, IOwnerWindow owner)
+        public MainViewModel(IShreddingQueueManager shreddingQueueManager, IOwnerWindow owner)
         {
             OwnerWindow = owner;
 
-            m_shreddingQueueManager = shreddingManagerQueue;
+            m_shreddingQueueManager = shreddingQueueManager;
 
             // Created before the commands are bound, so CanEraseSelectedItems never reads a null
             // TreeListView.
             TreeListView = new TreeListViewModel();
-            TreeListView.setRootItemsToShred(shreddingManagerQueue.ShreddingQueue);
+            TreeListView.setRootItemsToShred(shreddingQueueManager.ShreddingQueue);
 
             AddFilesCommand = new Command.Command(this.AddFiles);
             AddFoldersCommand = new Command.Command(this.AddFolders);

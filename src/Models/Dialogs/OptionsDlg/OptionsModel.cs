@@ -40,7 +40,7 @@ namespace FileShredder.Models.Dialogs.OptionsDlg
                 return null;
             }
 
-            Dictionary<CDriveType, List<CAlgorithmType>>  collectedAlorithms = new Dictionary<CDriveType, List<CAlgorithmType>>();
+            Dictionary<CDriveType, List<CAlgorithmType>>  collectedAlgorithms = new Dictionary<CDriveType, List<CAlgorithmType>>();
 
             var algs = new List<CAlgorithmType>()
             {
@@ -49,8 +49,8 @@ namespace FileShredder.Models.Dialogs.OptionsDlg
                 CAlgorithmType.CZero7Iterations,
                 CAlgorithmType.CZero33Iterations
             };
-            collectedAlorithms.Add(CDriveType.CRemovable, algs);
-            return new ReadOnlyDictionary<CDriveType, List<CAlgorithmType>>(collectedAlorithms);
+            collectedAlgorithms.Add(CDriveType.CRemovable, algs);
+            return new ReadOnlyDictionary<CDriveType, List<CAlgorithmType>>(collectedAlgorithms);
         }
 
 

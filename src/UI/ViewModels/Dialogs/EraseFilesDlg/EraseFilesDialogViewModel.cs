@@ -26,13 +26,13 @@ namespace FileShredder.UI.ViewModels.Dialogs.EraseFilesDlg
             // shredding ends.
             m_finishCommand = new Command.Command(onFinish);
 
-            m_sherddingOperation = operation;
+            m_shreddingOperation = operation;
             m_selectedAlgorithms = selectedAlgorithms;
 
             // With a null operation, CurrentViewModel stays null.
-            if (m_sherddingOperation != null)
+            if (m_shreddingOperation != null)
             {
-                CurrentViewModel = new EraseFilesCountViewModel(m_sherddingOperation.ItemsForRemovingCount);
+                CurrentViewModel = new EraseFilesCountViewModel(m_shreddingOperation.ItemsForRemovingCount);
             }
 
             ColoredButtonText = TranslationsManager.GetTranslation("Erase Now");
@@ -62,12 +62,12 @@ namespace FileShredder.UI.ViewModels.Dialogs.EraseFilesDlg
         {
             get
             {
-                return m_dialogTittle;
+                return m_dialogTitle;
             }
 
             set
             {
-                SetProperty(ref m_dialogTittle, value, nameof(DialogTitle));
+                SetProperty(ref m_dialogTitle, value, nameof(DialogTitle));
             }
         }
         public bool OperationInProgress
@@ -136,7 +136,7 @@ namespace FileShredder.UI.ViewModels.Dialogs.EraseFilesDlg
             }
 
             // Building the progress page starts shredding, because its constructor calls start.
-            CurrentViewModel = new EraseFilesProgressViewModel(m_sherddingOperation, m_selectedAlgorithms, m_finishCommand);
+            CurrentViewModel = new EraseFilesProgressViewModel(m_shreddingOperation, m_selectedAlgorithms, m_finishCommand);
             OperationInProgress = true;
         }
 
@@ -176,10 +176,10 @@ namespace FileShredder.UI.ViewModels.Dialogs.EraseFilesDlg
         private bool m_operationFinished;
         private ICommand m_finishCommand;
 
-        private IShreddingOperation m_sherddingOperation;
+        private IShreddingOperation m_shreddingOperation;
 
         private string m_coloredButtonText;
-        private string m_dialogTittle;
+        private string m_dialogTitle;
 
         private readonly Dictionary<CDriveType, CAlgorithmType> m_selectedAlgorithms;
     }

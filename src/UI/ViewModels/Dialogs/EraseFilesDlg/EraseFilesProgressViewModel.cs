@@ -12,11 +12,11 @@ namespace FileShredder.UI.ViewModels.Dialogs.EraseFilesDlg
     /// </summary>
     public class EraseFilesProgressViewModel : ViewModelBase
     {
-        public EraseFilesProgressViewModel(IShreddingOperation sherddingOperation, Dictionary<CDriveType, CAlgorithmType> selectedAlgorithms, ICommand finishCommand)
+        public EraseFilesProgressViewModel(IShreddingOperation shreddingOperation, Dictionary<CDriveType, CAlgorithmType> selectedAlgorithms, ICommand finishCommand)
         {
-            if (sherddingOperation != null)
+            if (shreddingOperation != null)
             {
-                m_shreddingOperation = sherddingOperation;
+                m_shreddingOperation = shreddingOperation;
                 // Handlers are attached before start, so status and finish events raised during
                 // start are not missed.
                 m_shreddingOperation.StatusChanged += onOperationStatusChanged;
