@@ -71,15 +71,6 @@ namespace FileShredder.Core
 
             if (fileIndex == amountOfFilesProcessed)
             {
-                if (amountOfFilesProcessed < amountOfFiles)
-                {
-                    progress = previousItemProgressSent + (fileProgressStep * (currentFileProgress / 100));
-                }
-                else
-                {
-                    progress = previousItemProgressSent + (foldersProgressStepLeft * (currentFileProgress / 100));
-                }
-
                 progress = ProgressCalc(currentFileProgress, (amountOfFilesProcessed < amountOfFiles ? fileProgressStep : foldersProgressStepLeft), previousItemProgressSent);
             }
             else if (fileIndex - amountOfFilesProcessed == 1)
@@ -93,9 +84,9 @@ namespace FileShredder.Core
                         // Each later folder-phase item takes inFolderStep of a shrinking
                         // remainder. With the example: 71.43-17.86=53.57, and the next slice is
                         // 53.57*0.25=13.39.
-                        double temp                     = previousFoldersProgressStepLeft - foldersProgressStepLeft;
-                        foldersProgressStepLeft         = (previousFoldersProgressStepLeft - foldersProgressStepLeft) * fileInFolderStep;
-                        previousFoldersProgressStepLeft = temp;
+                        double foldersProgressLeft      = previousFoldersProgressStepLeft - foldersProgressStepLeft;
+                        foldersProgressStepLeft         = foldersProgressLeft * fileInFolderStep;
+                        previousFoldersProgressStepLeft = foldersProgressLeft;
                     }
                 }
                 else

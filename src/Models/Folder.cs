@@ -9,7 +9,7 @@ namespace FileShredder.Models
 {
 	public class Folder : FileSystemItem
     {
-		private IconCache IconCache;
+		private IconCache iconCache;
 		private FiletypeCache filetypeCache;
 		ObservableCollection<FileSystemItem> m_children;
 		bool? m_isExpanderVisible;
@@ -21,7 +21,7 @@ namespace FileShredder.Models
 		public Folder(string path, bool secureRemovalNotAvailable = false, IconCache iconCache = null, FiletypeCache typeCache = null)
 		{
 			var info = new DirectoryInfo(path);
-			IconCache = iconCache;
+			this.iconCache = iconCache;
 			filetypeCache = typeCache;			
 			init(path, info.Name, ((iconCache != null) ? iconCache.GetFolderIcon(path) : null), "Folder", secureRemovalNotAvailable, null);
 		}
@@ -33,7 +33,7 @@ namespace FileShredder.Models
 				throw new ArgumentNullException();
 			}
 			var info = new DirectoryInfo(path);
-			IconCache = iconCache;
+			this.iconCache = iconCache;
 			filetypeCache = typeCache;
 			init(path, info.Name, ((iconCache != null) ? iconCache.GetFolderIcon(path) : null), "Folder", secureRemovalNotAvailable, parent);
 		}
@@ -113,7 +113,7 @@ namespace FileShredder.Models
 					foreach (var item in dir.GetDirectories())
 					{
 						// Children inherit the secure-removal flag and the shared caches.
-						Folder folder = new Folder(path + slash + item.Name, this, SecureRemovalNotAvailable, IconCache, filetypeCache);
+						Folder folder = new Folder(path + slash + item.Name, this, SecureRemovalNotAvailable, iconCache, filetypeCache);
 						children.Add(folder);
 					}
 				}
@@ -123,7 +123,7 @@ namespace FileShredder.Models
 				{
 					foreach (var item in dir.GetFiles())
 					{
-						File file = new File(path + slash + item.Name, this, SecureRemovalNotAvailable, IconCache, filetypeCache);
+						File file = new File(path + slash + item.Name, this, SecureRemovalNotAvailable, iconCache, filetypeCache);
 						children.Add(file);
 					}
 				}

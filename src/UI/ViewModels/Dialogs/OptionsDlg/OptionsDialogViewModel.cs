@@ -92,9 +92,9 @@ namespace FileShredder.UI.ViewModels.Dialogs.OptionsDlg
         {
             Settings settings = Model.getSettings();
 
-            var ssdModel = new DriveShreddingAlgorithmModel(Model.Algorithms.FirstOrDefault(x => x.Key == CDriveType.CRemovable),
-                                                             settings.SelectedAlgorithms[CDriveType.CRemovable]);
-            DrivesAlgorithms.Add(new ShreddingAlgorithmViewModel(ssdModel));
+            var removableDriveModel = new DriveShreddingAlgorithmModel(Model.Algorithms.FirstOrDefault(x => x.Key == CDriveType.CRemovable),
+                                                                        settings.SelectedAlgorithms[CDriveType.CRemovable]);
+            DrivesAlgorithms.Add(new ShreddingAlgorithmViewModel(removableDriveModel));
         }
     }
 }
