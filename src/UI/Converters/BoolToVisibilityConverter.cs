@@ -30,7 +30,7 @@ namespace FileShredder.UI.Converters
             // The cast throws for a non-Visibility value. Hidden and Collapsed both convert back
             // to false.
             var loVisibility = (Visibility)value;
-            return (loVisibility == Visibility.Visible ? true : false);
+            return loVisibility == Visibility.Visible;
         }
     }
 }

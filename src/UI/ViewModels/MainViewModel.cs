@@ -146,9 +146,7 @@ namespace FileShredder.UI.ViewModels
         /// </summary>
         private bool CanEraseSelectedItems(object obj)
         {
-            bool bCanErase = (TreeListView.SelectAllItems != false && TreeListView.RootItemsToShred.Count > 0);
-
-            return bCanErase;
+            return TreeListView.SelectAllItems != false && TreeListView.RootItemsToShred.Count > 0;
         }
 
         /// <summary>
